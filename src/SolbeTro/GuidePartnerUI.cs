@@ -16,11 +16,10 @@ namespace SolbeTro
             EventTriggerListener.Get(button.gameObject).onClick += (obj) => TouchButton(obj);
         }
 
-        // Use this for initialization
-        void Start() 
+        void OnEnable() 
         {
-            // Subscribed in Start and removed in OnDisable; since Show(false) deactivates this
-            // object, the handler detaches after the first use.
+            // Subscribed in OnEnable and removed in OnDisable, so each showing of the panel gets
+            // its touches.
             GuideControl.Instance.scHighlightMask.TouchButtonEvent += TouchEvent;
         }
 
