@@ -145,6 +145,8 @@ public class JobTests
     {
         OpenUI("MainUI");
         Assert.Equal("Canvas/MainUI/Main/RightPanel/btngo", Highlight());
+        GuideControl.Instance.gameObject.SetActive(false);
+        GuideControl.Instance.gameObject.SetActive(true);
         Click("Canvas/MainUI/Main/RightPanel/btngo");
         Assert.False(GuideControl.Instance.IsGuiding);
 

@@ -62,9 +62,12 @@ namespace SolbeTro
         {
             // The stored flag is an int string; any non-zero value counts as finished.
             IsGuideOver = ExtensionTool.ToInt(Singleton<DBMgr>.Instance.GetGameInfo("IsGuideOver")) == 0 ? false : true;
+        }
 
-            // Subscribed in Start but removed in OnDisable, so after a disable and re-enable
-            // touches no longer reach TouchEvent.
+        void OnEnable()
+        {
+            // Subscribed in OnEnable and removed in OnDisable, so touches reach TouchEvent after a
+            // disable and re-enable.
             scHighlightMask.TouchButtonEvent += TouchEvent;
         }
 
