@@ -49,14 +49,14 @@ namespace SolbeTro
                         Singleton<DBMgr>.Instance.SavePublicInfo("OpenPropCount", key, (count - 1).ToString());
                         if (use == false)
                         {
-                            Singleton<DBMgr>.Instance.SavePublicInfo("OpenPropGameUsingState", key, "true".ToString());
+                            Singleton<DBMgr>.Instance.SavePublicInfo("OpenPropGameUsingState", key, "true");
                         }
                     }
                     else
                     {
                         if (use == true)
                         {
-                            Singleton<DBMgr>.Instance.SavePublicInfo("OpenPropGameUsingState", key, "false".ToString());
+                            Singleton<DBMgr>.Instance.SavePublicInfo("OpenPropGameUsingState", key, "false");
                         }
                     }
                 }
@@ -71,7 +71,7 @@ namespace SolbeTro
                     bool use = ExtensionTool.ToBool(useDic[key]);
                     if (use == true)
                     {
-                        Singleton<DBMgr>.Instance.SavePublicInfo("OpenPropGameUsingState", key, "false".ToString());
+                        Singleton<DBMgr>.Instance.SavePublicInfo("OpenPropGameUsingState", key, "false");
                     }
                 }
             }
