@@ -259,7 +259,6 @@ namespace SolbeTro
                     GameObject goPartner = parent.transform.Find("PartnerUI").gameObject;
                     GameObject goPartner2 = goPartner.transform.Find("Partner").gameObject;
                     GameObject goTop = goPartner2.transform.Find("TopPanel").gameObject;
-                    GameObject goClose = goTop.transform.Find("CloseBtn").gameObject;
 
                     partnerBackButton = goTop.transform.Find("CloseBtn").gameObject;
 
