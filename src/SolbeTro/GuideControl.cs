@@ -159,17 +159,16 @@ namespace SolbeTro
             }
             else if (!Singleton<SelectLevelModel>.Instance.IsPassLevel(2))//第二章
             {
-                // True means no role is above level 1 yet, i.e. nothing has been upgraded.
-                bool isMaxLevel = true;
+                bool noRoleLeveledUp = true;
                 for (int i = 0; i < Singleton<RoleModel>.Instance.RoleList.Count; i++)
                 {
                     if (Singleton<RoleModel>.Instance.RoleList[i].Level > 1)
                     {
-                        isMaxLevel = false;
+                        noRoleLeveledUp = false;
                         break;
                     }
                 }
-                if (isMaxLevel == true)//还没有角色升过级
+                if (noRoleLeveledUp == true)//还没有角色升过级
                 {
                     ShowGuide(GuideState.RoleLevelUp);
                 }
